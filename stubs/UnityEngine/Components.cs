@@ -175,6 +175,7 @@ namespace UnityEngine
 			public Vector3 position, velocity;
 		}
 		public float startSize = 1f;
+		public bool playOnAwake;
 		public int burst = 10;
 		public float startSpeed = 2f;
 		List<Particle> particles = new List<Particle>();

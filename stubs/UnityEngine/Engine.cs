@@ -35,7 +35,7 @@ namespace UnityEngine
 		/// <summary>Loads a scene at once through the host's loader, as at the start of the game.</summary>
 		public static void LoadLevel(string name)
 		{
-			foreach (GameObject g in scene.ToArray()) if (!g.prefab) DestroyNow(g);
+			foreach (GameObject g in scene.ToArray()) DestroyNow(g);
 			scene.RemoveAll(g => g.destroyed);
 			invokes.Clear(); coroutines.Clear(); contacts.Clear(); destroyQueue.Clear();
 			loadedLevel = name;
@@ -72,11 +72,11 @@ namespace UnityEngine
 			}
 			RunCoroutines(false);
 			Each("LateUpdate");
+			foreach (var d in destroyQueue.ToArray()) if (d.at <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.obj); }
 			foreach (ParticleSystem p in Live().SelectMany(g => g.components).OfType<ParticleSystem>().ToArray()) p.Simulate(Time.deltaTime);
 			Visibility();
 			GUI.Frame();
 			RunCoroutines(true);
-			foreach (var d in destroyQueue.ToArray()) if (d.at <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.obj); }
 			Input.Clear();
 			if (pendingLevel != null) { string n = pendingLevel; pendingLevel = null; LoadLevel(n); }
 		}
@@ -105,12 +105,15 @@ namespace UnityEngine
 		{
 			if (loading || !go.activeInHierarchy) return;
 			foreach (GameObject g in Tree(go).ToArray())
+			{
+				foreach (ParticleSystem p in g.components.OfType<ParticleSystem>()) if (p.playOnAwake && g.activeInHierarchy) { p.playOnAwake = false; p.Play(); }
 				foreach (MonoBehaviour b in Behaviours(g))
 				{
 					if (!g.activeInHierarchy) break;
 					if (!b.awoken) { b.awoken = true; Call(b, "Awake", null, false); }
 					if (b.enabled && !b.enabledSent && g.activeInHierarchy) { b.enabledSent = true; Call(b, "OnEnable", null, false); }
 				}
+			}
 		}
 		internal static void Sleep(GameObject go)
 		{
