@@ -97,7 +97,7 @@ public class EndLevelMenuScript : MonoBehaviour
 		StartCoroutine(rankController.GetScores(GlobalScript.score));
 
 		//User must change the name first
-		defaultName = userAlias.Equals("Dualsus Player") && newRecord;
+		defaultName = userAlias.Equals("Torletia Player") && newRecord;
 
 		if(!defaultName)
 		{

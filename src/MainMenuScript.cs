@@ -815,7 +815,7 @@ public class MainMenuScript : MonoBehaviour {
 			audio.volume = GlobalScript.soundMusicVolume;
 
 			//Restore gamma
-			float baseValue = 200 / (float)0xFF;
+			float baseValue = 0xAF / (float)0xFF;
 			float rangeValue = 1 - baseValue;
 			float ambientValue = baseValue + rangeValue * GlobalScript.graphicsGamma;
 			RenderSettings.ambientLight = new Color (ambientValue, ambientValue, ambientValue, 1);

@@ -23,10 +23,9 @@ public class SporeRandMoveScript : AutoMoveScript
 	public override Vector3 GetTPostion(float af_Time)
 	{
 		Vector3 v3_ReturnPos = new Vector3(mv_InitialPosition.x, mv_InitialPosition.y, mv_InitialPosition.z);
-		// x and y use the same sine, so the motion runs along a diagonal line with amplitude 1;
-		// m_Amplitude is not applied.
-		v3_ReturnPos.x += Mathf.Sin(2*Mathf.PI*m_Frecuency*af_Time);
-		v3_ReturnPos.y += Mathf.Sin(2*Mathf.PI*m_Frecuency*af_Time);
+		// x and y use the same sine, so the motion runs along a diagonal line with amplitude m_Amplitude.
+		v3_ReturnPos.x += m_Amplitude*Mathf.Sin(2*Mathf.PI*m_Frecuency*af_Time);
+		v3_ReturnPos.y += m_Amplitude*Mathf.Sin(2*Mathf.PI*m_Frecuency*af_Time);
 		
 		return v3_ReturnPos;
 	}
