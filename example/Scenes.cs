@@ -356,7 +356,9 @@ public static class Scenes
 		onVisible.methodName = "execSound";
 		Look(spore, "sporeglow");
 		GameObject sporePrefab = Engine.Prefab(Make("RandomSpore", 0, 0));
-		sporePrefab.AddComponent<SporeRandMoveScript>().m_Amplitude = 0.5f;
+		SporeRandMoveScript sporeRandMove = sporePrefab.AddComponent<SporeRandMoveScript>();
+		sporeRandMove.m_Amplitude = 0.5f;
+		sporeRandMove.translationSpeed = new Vector2(1, 0);
 		Look(sporePrefab, "spore");
 		SporeDropperScript dropper = Make("SporeDropper", 100, 6).AddComponent<SporeDropperScript>();
 		dropper.m_ActivationTime = 1;
@@ -411,7 +413,7 @@ public static class Scenes
 		GameObject propeller = Make("Propeller", 155, 1);
 		propeller.transform.rotation = Quaternion.Euler(0, 0, -30);
 		Box<PropellerScript>(propeller, 1, 40).speed = 4;
-		GameObject clone = Make("PlayerClone", 340, 1);
+		GameObject clone = Make("PlayerClone", 200, 1);
 		clone.AddComponent<SphereCollider>();
 		clone.AddComponent<Rigidbody>().isKinematic = true;
 		clone.AddComponent<ColorStateScript>();
@@ -436,7 +438,7 @@ public static class Scenes
 		manager.destroyerScript.destroyTime = 1;
 		GameObject model = Make("Model", 0, 0, point.transform);
 		Anim(model, "EnergyPointAnim");
-		Look(model, "energypoint" + color);
+		Look(point, "energypoint" + color);
 		return point;
 	}
 
