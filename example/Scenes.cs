@@ -301,7 +301,7 @@ public static class Scenes
 		energyBarrier.playOnHit = Make("BarrierHit", 0, 0, barrier.transform);
 		Anim(energyBarrier.playOnHit, "BarrierHit");
 		Object.Instantiate(GameObject.Find("Bonus"), new Vector3(44, 0, 0), Quaternion.identity);
-		Group(Make("GreatGroup", 47, 3, null), pointB, Point);
+		Group(Make("GreatGroup", 47, 3, null, "4EnergyGroup"), pointB, Point);
 		Point(pointB, 56.4f, 3.3f);
 		Box<TriggerSoundScript>(Make("TriggerSound", 62, 0), 1, 40).audioClip = new AudioClip("whoosh");
 		Point(pointB, 65.9f, 3.3f);
