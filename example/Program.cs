@@ -48,7 +48,12 @@ public static class Program
 				Input.Press(key);
 				break;
 		}
-		for (float t = 0; t < seconds && !Engine.quit; t += Engine.frameTime) Engine.Frame();
+		for (float t = 0; t < seconds && !Engine.quit; t += Engine.frameTime)
+		{
+			Engine.Frame();
+			// Frames run faster than real time; a web request is let finish before game time goes on.
+			for (int waited = 0; WWW.pending > 0 && waited < 1100; waited++) System.Threading.Thread.Sleep(10);
+		}
 		return Show();
 	}
 

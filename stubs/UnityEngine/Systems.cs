@@ -97,12 +97,20 @@ namespace UnityEngine
 	public class WWW
 	{
 		readonly Task<string> request;
+		static int inFlight;
+		/// <summary>How many requests have not been answered yet, for a host that lets them finish before game time goes on.</summary>
+		public static int pending => inFlight;
 		public WWW(string url)
 		{
+			System.Threading.Interlocked.Increment(ref inFlight);
 			request = Task.Run(async () =>
 			{
-				using (HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
-					return await client.GetStringAsync(url);
+				try
+				{
+					using (HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
+						return await client.GetStringAsync(url);
+				}
+				finally { System.Threading.Interlocked.Decrement(ref inFlight); }
 			});
 		}
 		public bool isDone => request.IsCompleted;
