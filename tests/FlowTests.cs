@@ -137,8 +137,8 @@ public class FlowTests
 		EnergyGroupState group = Play.Find("EnergyGroup(Clone)").GetComponent<EnergyGroupState>();
 		Assert.All(group.GetComponentsInChildren<ColorStateScript>(), c => Assert.Equal(ColorState.Black, c.colorState));
 		Transform circle = Play.Find("PointsCircle").transform;
-		Assert.All(circle.Cast<Transform>(), p => Assert.Equal("OneColorGroupAnim", p.GetChild(0).animation.clip.name));
-		Assert.All(circle.Cast<Transform>(), p => Assert.NotNull(p.rigidbody));
+		for (int i = 0; i < circle.childCount; i++)
+			Assert.Equal(("OneColorGroupAnim", true), (circle.GetChild(i).GetChild(0).animation.clip.name, circle.GetChild(i).rigidbody != null));
 		Play.Do("menu Backdrop AutoSize");
 		Assert.Equal(new Vector3(62, 34.875f, 1), Play.Find("Backdrop").transform.localScale);
 		ColorState color = Play.Ball.GetComponent<ColorStateScript>().colorState;

@@ -229,6 +229,7 @@ public class LevelTests
 		float backdropX = backdrop.position.x;
 		Assert.Equal(0.15f, Play.Find("Lightning").renderer.sharedMaterial.mainTextureScale.x, 3);
 		Assert.Equal(27, Play.Find("LevelName").guiText.fontSize);
+		Assert.Equal((0.29f * 1080, 0.01f * 1080), (Play.Find("Border1").guiTexture.pixelInset.x, Play.Find("Border1").guiTexture.pixelInset.width));
 		GameObject firstPoint = Play.PointOf(ColorState.Black);
 		Play.Do("wait 1");
 		Assert.NotEqual(offset.x, ground.mainTextureOffset.x);

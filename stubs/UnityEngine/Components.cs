@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 		internal virtual bool Overlaps(Collider other)
 		{
@@ -208,7 +207,6 @@ namespace UnityEngine
 		public string text = "";
 		public int fontSize;
 		public Vector2 pixelOffset;
-		public Color color = Color.white;
 		/// <summary>The text's rectangle in pixels: the transform's position is in viewport units.</summary>
 		public Rect GetScreenRect()
 		{

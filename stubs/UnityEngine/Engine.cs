@@ -250,7 +250,7 @@ namespace UnityEngine
 		/// <summary>Trigger overlaps between colliders, at least one of them moved by a rigidbody.</summary>
 		static void Physics()
 		{
-			Collider[] all = Live().SelectMany(g => g.components).OfType<Collider>().Where(c => !c.destroyed && c.enabled).ToArray();
+			Collider[] all = Live().SelectMany(g => g.components).OfType<Collider>().Where(c => !c.destroyed).ToArray();
 			Rigidbody[] bodies = all.Select(Body).ToArray();
 			contacts.RemoveWhere(p => !all.Contains(p.Item1) || !all.Contains(p.Item2));
 			for (int i = 0; i < all.Length; i++)

@@ -5,14 +5,14 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
+	public enum EventType { KeyDown = 4, Repaint = 7, Layout = 8 }
 
 	public class Event
 	{
 		public EventType type;
 		public KeyCode keyCode;
 		public Vector2 mousePosition;
-		public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
+		public bool isKey => type == EventType.KeyDown;
 		public static Event current;
 	}
 
