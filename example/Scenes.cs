@@ -286,8 +286,9 @@ public static class Scenes
 		Point(pointW, 18.7f, 3.3f);
 		Point(pointB, 27.5f, 3.3f);
 		Point(pointB, 28.7f, 3.3f);
-		Box<BonusScript>(Make("Bonus", 34, 0), 1, 40).bonusx2PickUpClip = new AudioClip("bonusx2");
-		GameObject.Find("Bonus").GetComponent<BonusScript>().bonusx4PickUpClip = new AudioClip("bonusx4");
+		BonusScript bonus = Box<BonusScript>(Make("Bonus", 34, 0), 1, 40);
+		bonus.bonusx2PickUpClip = new AudioClip("bonusx2");
+		bonus.bonusx4PickUpClip = new AudioClip("bonusx4");
 		GameObject barrier = Make("Barrier", 37.5f, 0);
 		barrier.AddComponent<ColorStateScript>().colorState = ColorState.White;
 		Anim(barrier, "Floating");
@@ -300,7 +301,7 @@ public static class Scenes
 		energyBarrier.pickUpEffect = effect;
 		energyBarrier.playOnHit = Make("BarrierHit", 0, 0, barrier.transform);
 		Anim(energyBarrier.playOnHit, "BarrierHit");
-		Object.Instantiate(GameObject.Find("Bonus"), new Vector3(44, 0, 0), Quaternion.identity);
+		Object.Instantiate(bonus, new Vector3(44, 0, 0), Quaternion.identity);
 		Group(Make("GreatGroup", 47, 3, null, "4EnergyGroup"), pointB, Point);
 		Point(pointB, 56.4f, 3.3f);
 		Box<TriggerSoundScript>(Make("TriggerSound", 62, 0), 1, 40).audioClip = new AudioClip("whoosh");
