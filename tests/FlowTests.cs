@@ -34,9 +34,7 @@ public class FlowTests
 	[Fact]
 	public void ExitingALevelFromThePauseMenuPostsTheGameRecordFromTheMainMenu()
 	{
-		int port = Play.FreePort();
-		ScoreServer server = new ScoreServer(port);
-		try
+		Play.WithServer(port =>
 		{
 			Play.Start(serverPort: port);
 			Play.Until(() => GlobalScript.userId > 0);
@@ -46,16 +44,13 @@ public class FlowTests
 			Assert.Equal("MainMenu", Engine.loadedLevel);
 			Assert.Null(GlobalScript.pendingUpload);
 			Play.Until(() => Play.Ask("display.php?score=0").Contains("Torletia Player,70"));
-		}
-		finally { server.Stop(); }
+		});
 	}
 
 	[Fact]
 	public void TheGoalOpensTheEndMenuUnlocksTheNextLevelKeepsPostsAndRanksTheScore()
 	{
-		int port = Play.FreePort();
-		ScoreServer server = new ScoreServer(port);
-		try
+		Play.WithServer(port =>
 		{
 			string prefs = Path.GetTempFileName();
 			File.WriteAllLines(prefs, new[] { "useralias\ts\tAna" });
@@ -73,8 +68,7 @@ public class FlowTests
 			Play.Do("click NEXT LEVEL");
 			Assert.Equal(("level2", 2, 2), (Engine.loadedLevel, GlobalScript.currentLevel, GlobalScript.game.endLevel));
 			Assert.False(GlobalScript.game.levelFinished);
-		}
-		finally { server.Stop(); }
+		});
 	}
 
 	[Fact]

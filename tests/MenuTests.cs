@@ -79,9 +79,7 @@ public class MenuTests
 	[Fact]
 	public void TheFirstStartRegistersAndRankingShowsTheTopScoresAndThePlayersRank()
 	{
-		int port = Play.FreePort();
-		ScoreServer server = new ScoreServer(port);
-		try
+		Play.WithServer(port =>
 		{
 			Play.Start(serverPort: port);
 			Play.Until(() => GlobalScript.userId > 0);
@@ -92,8 +90,7 @@ public class MenuTests
 			Play.Do("click R A N K I N G");
 			Play.Until(() => GUI.controls.Any(c => c.text.StartsWith("Rank: ")));
 			Assert.Contains("1.|Zed|300|2.|Ida|100|YOUR BEST SCORE: 200|Rank: 2|RETURN", Play.Shown);
-		}
-		finally { server.Stop(); }
+		});
 	}
 
 	[Fact]

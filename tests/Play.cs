@@ -85,6 +85,15 @@ static class Play
 		return port;
 	}
 
+	/// <summary>Runs the test with the score server stand-in listening on a free loopback port.</summary>
+	public static void WithServer(Action<int> test)
+	{
+		int port = FreePort();
+		ScoreServer server = new ScoreServer(port);
+		try { test(port); }
+		finally { server.Stop(); }
+	}
+
 	/// <summary>Asks the score server, through the same proxy setting as the game.</summary>
 	public static string Ask(string query)
 	{
