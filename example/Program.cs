@@ -8,9 +8,10 @@ using UnityEngine;
 
 public static class Program
 {
-	public static void Main()
+	/// <summary>An optional argument starts every level that many game seconds ahead, as the time traveller's futureTime.</summary>
+	public static void Main(string[] args)
 	{
-		Start("game.prefs");
+		Start("game.prefs", args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 0);
 		Console.Write(Show());
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -18,8 +19,9 @@ public static class Program
 	}
 
 	/// <summary>Loads scene 0 with the settings kept at that path, and runs its first frame.</summary>
-	public static void Start(string prefsPath)
+	public static void Start(string prefsPath, float futureTime = 0)
 	{
+		Scenes.futureTime = futureTime;
 		PlayerPrefs.path = prefsPath;
 		PlayerPrefs.Reload();
 		Scenes.Register();
@@ -33,22 +35,26 @@ public static class Program
 		string[] words = command.Split(' ', 3);
 		string rest = command.Length > words[0].Length ? command.Substring(words[0].Length + 1) : "";
 		float seconds = 0.1f;
-		switch (words[0])
+		try
 		{
-			case "Jump": case "Reset": Input.Press(words[0]); break;
-			case "click": GUI.Click(rest); break;
-			case "type": GUI.pendingText = rest; break;
-			case "slide": GUI.pendingSliders[int.Parse(words[1])] = float.Parse(words[2], CultureInfo.InvariantCulture); break;
-			case "wait": seconds = float.Parse(rest, CultureInfo.InvariantCulture); break;
-			case "menu":
-				if (!Engine.RunMenuItem(GameObject.Find(words[1]), words[2])) return "no such object or menu item\n";
-				break;
-			default:
-				if (!Enum.TryParse(words[0], out KeyCode key)) return "unknown command: " + command + "\n";
-				Input.Press(key);
-				break;
+			switch (words[0])
+			{
+				case "Jump": case "Reset": Input.Press(words[0]); break;
+				case "click": GUI.Click(rest); break;
+				case "type": GUI.pendingText = rest; break;
+				case "slide": GUI.pendingSliders[int.Parse(words[1])] = float.Parse(words[2], CultureInfo.InvariantCulture); break;
+				case "wait": seconds = float.Parse(rest, CultureInfo.InvariantCulture); break;
+				case "menu":
+					if (!(GameObject.Find(words[1]) is GameObject target) || !Engine.RunMenuItem(target, words[2])) return "no such object or menu item\n";
+					break;
+				default:
+					if (!Enum.TryParse(words[0], out KeyCode key)) return "unknown command: " + command + "\n";
+					Input.Press(key);
+					break;
+			}
 		}
-		for (float t = 0; t < seconds && !Engine.quit; t += Engine.frameTime)
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { return "unknown command: " + command + "\n"; }
+		for (int frame = 0; frame < Math.Round(seconds / Engine.frameTime) && !Engine.quit; frame++)
 		{
 			Engine.Frame();
 			// Frames run faster than real time; a web request is let finish before game time goes on.
@@ -71,8 +77,9 @@ public static class Program
 		if (player != null)
 		{
 			PlayerStateScript state = player.GetComponent<PlayerStateScript>();
-			s.Append(string.Format(CultureInfo.InvariantCulture, "  score {0} x{1}  white {2:0.00}  black {3:0.00}  health {4}  ball {5} at {6}\n",
-				GlobalScript.score, state.bonus, state.whiteEnergy, state.blackEnergy, state.health, state.colorStateScript.colorState, player.transform.position));
+			s.Append(string.Format(CultureInfo.InvariantCulture, "  score {0} x{1}  white {2:0.00}  black {3:0.00}{7}  health {4}  ball {5} at {6}\n",
+				GlobalScript.score, state.bonus, state.whiteEnergy, state.blackEnergy, state.health, state.colorStateScript.colorState, player.transform.position,
+				state.whiteAlert || state.blackAlert ? "  ENERGY ALERT" : ""));
 		}
 		return s.ToString();
 	}

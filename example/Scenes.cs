@@ -169,7 +169,8 @@ public static class Scenes
 		state.HUD = hud;
 		state.health = 2;
 		state.recoveryTime = 1;
-		state.energyLifeTime = 40;
+		// Level 2 is the harder one: its energy lasts 16 seconds, and only a jump takes its ying-yang.
+		state.energyLifeTime = n == 2 ? 16 : 40;
 		state.energyLifeTimeAlert = 8;
 		sprite.playerStateScript = state;
 		sprite.core = Make("Core", 0, 0, player.transform);
@@ -309,8 +310,8 @@ public static class Scenes
 		Box<EnergyDisableVolumeScript>(Make("EnergyDisableVolume", 72, 0), 6, 40).timeMultiplier = 0;
 		Point(pointW, 75.3f, 3.3f);
 
-		// Ying-yang, and the obstacles in its eight seconds
-		Box<YingYangScript>(Make("YingYang", 82, 0), 1, 40).yingYangPickUpClip = new AudioClip("yingyang");
+		// Ying-yang, and the obstacles in its eight seconds; in level 2 it floats over the run
+		Box<YingYangScript>(Make("YingYang", 82, n == 2 ? 6 : 0), 1, n == 2 ? 1 : 40).yingYangPickUpClip = new AudioClip("yingyang");
 		GameObject meteor = Make("Meteor", 95, 1.5f);
 		meteor.AddComponent<Rigidbody>().isKinematic = true;
 		Look(meteor, "meteor");
@@ -396,7 +397,7 @@ public static class Scenes
 		circle.CreatePoints();
 
 		// Bouncer, propeller, the running clone and the scenery before the goal
-		GameObject bouncer = Make("Bouncer", 140, 0.5f);
+		GameObject bouncer = Make("Bouncer", 140, 2);
 		bouncer.transform.localScale = new Vector3(3, 1, 1);
 		BouncerScript bounce = Box<BouncerScript>(bouncer, 1, 1);
 		bounce.bounceSpeed = 12;

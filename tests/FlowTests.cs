@@ -152,10 +152,19 @@ public class FlowTests
 	}
 
 	[Fact]
+	public void AMistypedCommandIsAnsweredAndTheGameGoesOn()
+	{
+		Play.StartLevel();
+		Assert.Equal("no such object or menu item\n", Program.Run("menu Nobody Toggle Color"));
+		Assert.Equal("unknown command: wait abc\n", Program.Run("wait abc"));
+		Assert.Equal("unknown command: menu Player\n", Program.Run("menu Player"));
+		Assert.StartsWith("== level1", Program.Run("wait 0.1"));
+	}
+
+	[Fact]
 	public void TheTimeTravellerStartsALevelAheadInTime()
 	{
-		Play.Start();
-		Scenes.futureTime = 10;
+		Play.Start(futureTime: 10);
 		Play.Do("click S T A R T", "Return");
 		Assert.Equal(5f, Time.timeScale);
 		Play.Until(() => Time.timeScale == 1);

@@ -142,6 +142,22 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void InLevelTwoOnlyAJumpTakesTheYingYangAndTheShorterEnergyReachesTheAlert()
+	{
+		string prefs = System.IO.Path.GetTempFileName();
+		System.IO.File.WriteAllLines(prefs, new[] { "maxlvl\ti\t2", "useralias\ts\tAna" });
+		Play.Start(prefsFile: prefs);
+		Play.Do("click S T A R T", "click L E V E L   2", "wait 16");
+		Assert.Equal(0, Play.State.health);
+		Play.Start(prefsFile: prefs);
+		string seen = Play.Do("click S T A R T", "click L E V E L   2", "wait 13", "Jump", "wait 16");
+		Assert.Contains("yingyang", seen);
+		Assert.Contains("ENERGY ALERT", Program.Show());
+		Play.Do("wait 6");
+		Assert.Contains(GUI.controls, c => c.text == "NEXT LEVEL");
+	}
+
+	[Fact]
 	public void AMeteorFallsWhenTheBallPassesItsActivatorHurtsTheBallAndHitsTheGround()
 	{
 		Play.StartLevel();

@@ -17,8 +17,8 @@ static class Play
 {
 	public static string prefs;
 
-	/// <summary>A new run: the game's static state as at launch, settings from the file, the score server at that port (or none).</summary>
-	public static void Start(bool splash = false, string prefsFile = null, int serverPort = 0)
+	/// <summary>A new run: the game's static state as at launch, settings from the file, the score server at that port (or none), levels started that far ahead.</summary>
+	public static void Start(bool splash = false, string prefsFile = null, int serverPort = 0, float futureTime = 0)
 	{
 		GlobalScript.game = new GameInfo();
 		GlobalScript.pendingUpload = null;
@@ -29,10 +29,9 @@ static class Play
 		AudioListener.pause = false;
 		GUI.mousePosition = new Vector2(-1, -1);
 		Engine.quit = false;
-		Scenes.futureTime = 0;
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + (serverPort > 0 ? serverPort : FreePort()));
 		prefs = prefsFile ?? Path.GetTempFileName();
-		Program.Start(prefs);
+		Program.Start(prefs, futureTime);
 	}
 
 	/// <summary>Level 1, chosen from the menu.</summary>
