@@ -396,7 +396,7 @@ public static class Scenes
 		circle.oneColorGroupAnim = new AnimationClip("OneColorGroupAnim", 2);
 		circle.CreatePoints();
 
-		// Bouncer, propeller, the running clone and the scenery before the goal
+		// Bouncer (above the ground, so that no landing touches both), propeller, the running clone and the scenery before the goal
 		GameObject bouncer = Make("Bouncer", 140, 2);
 		bouncer.transform.localScale = new Vector3(3, 1, 1);
 		BouncerScript bounce = Box<BouncerScript>(bouncer, 1, 1);
