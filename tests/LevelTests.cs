@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -144,8 +145,8 @@ public class LevelTests
 	[Fact]
 	public void InLevelTwoOnlyAJumpTakesTheYingYangAndTheShorterEnergyReachesTheAlert()
 	{
-		string prefs = System.IO.Path.GetTempFileName();
-		System.IO.File.WriteAllLines(prefs, new[] { "maxlvl\ti\t2", "useralias\ts\tAna" });
+		string prefs = Path.GetTempFileName();
+		File.WriteAllLines(prefs, new[] { "maxlvl\ti\t2", "useralias\ts\tAna" });
 		Play.Start(prefsFile: prefs);
 		Play.Do("click S T A R T", "click L E V E L   2", "wait 16");
 		Assert.Equal(0, Play.State.health);
