@@ -19,7 +19,7 @@ public class BouncerLightningScript : MonoBehaviour {
 		myRenderer = renderer;
 		mainTextureOffset = myRenderer.sharedMaterial.mainTextureOffset;
 		mainTextureOffset.x += UnityEngine.Random.Range(0f, 1f);
-		renderer.materials[0] = new Material(renderer.sharedMaterial);
+		renderer.sharedMaterial = new Material(renderer.sharedMaterial);
 		Vector2 scale = myRenderer.sharedMaterial.mainTextureScale;
 		// Tiling follows the parent's width so longer bouncers repeat the texture rather than
 		// stretch it.

@@ -104,7 +104,7 @@ public class CreditsBlock : MonoBehaviour
 				this.guiText.text = getRandomString(currLen);
 				if(time > randomTime * 0.8f)
 				{
-					phase = PHASE_TEXT;
+					setPhase(PHASE_TRANS);
 				}
 				break;
 			

@@ -56,7 +56,7 @@ public class GlobalScript{
 	public static int maxAllowedLvl = 1;
 	public static int hsRecordScore = 0;
 	public static int totalAppTimeAtStartup = 0;
-	private static int lastSaveTime = 0;
+	public static int lastSaveTime = 0;
 	public static void Load(){
 		float fData;
 		int iData;
@@ -99,7 +99,8 @@ public class GlobalScript{
 		PlayerPrefs.SetFloat(PREFS_KEY_GPHFXGAMMA,graphicsGamma);
 		PlayerPrefs.SetString(PREFS_KEY_USERALIAS,userAlias);
 		PlayerPrefs.SetInt(PREFS_KEY_USERID,userId);
-		PlayerPrefs.SetInt(PREFS_KEY_TOTALAPPTIME,totalAppTimeAtStartup+((int)Time.realtimeSinceStartup-lastSaveTime));
+		totalAppTimeAtStartup += (int)Time.realtimeSinceStartup-lastSaveTime;
+		PlayerPrefs.SetInt(PREFS_KEY_TOTALAPPTIME,totalAppTimeAtStartup);
 		lastSaveTime = (int)Time.realtimeSinceStartup;
 		PlayerPrefs.SetInt(PREFS_KEY_MAXALLOWEDLVL,maxAllowedLvl);
 		PlayerPrefs.Save ();

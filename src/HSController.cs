@@ -26,7 +26,7 @@ public class HSController
 		int initLevel = game.initialLevel;
 		int endLevel = game.endLevel;
 		int restarts = game.levelRestarts;
-		int totalTime = GlobalScript.totalAppTimeAtStartup + acTime;
+		int totalTime = GlobalScript.totalAppTimeAtStartup + acTime - GlobalScript.lastSaveTime;
 		int finished = (game.levelFinished) ? (1):(0);
 		
 		if(userId > 0){
@@ -56,7 +56,7 @@ public class HSController
 		int initLevel = GlobalScript.game.initialLevel;
 		int endLevel = GlobalScript.currentLevel;
 		int restarts = GlobalScript.game.levelRestarts;
-		int totalTime = GlobalScript.totalAppTimeAtStartup + acTime;
+		int totalTime = GlobalScript.totalAppTimeAtStartup + acTime - GlobalScript.lastSaveTime;
 		int finished = (GlobalScript.game.levelFinished) ? (1):(0);
 		if(userId > 0){
 			string hash = Md5Sum(userId+name+time+acTime+totalTime+initLevel+endLevel+restarts+finished+score);
@@ -121,8 +121,11 @@ public class HSController
 			string cleanStr = hs_get.text.Replace("[",string.Empty).
 									 Replace("]",string.Empty);
 			
-			if(!int.TryParse(cleanStr,out userId))
-				{yield break;}
+			if(!int.TryParse(cleanStr,out userId)){
+				errStr = "There was an error creating a new user: " + hs_get.text;
+				connErr = true;
+				yield break;
+				}
 			
 			GlobalScript.userId = userId;
 			GlobalScript.Save();

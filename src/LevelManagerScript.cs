@@ -75,5 +75,6 @@ public class LevelManagerScript : MonoBehaviour {
 		Application.LoadLevel("level"+GlobalScript.currentLevel);
 		paused = false;
 		resume = false;
+		AudioListener.pause = false;
 		}
 }

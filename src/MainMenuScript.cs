@@ -1197,23 +1197,22 @@ public class MainMenuScript : MonoBehaviour {
 		private string currText;
 
 		/// <summary>
-		/// waitTime is accepted but never stored.
+		/// waitTime is added to the countdown, which shows nothing until it falls to randomTime.
 		/// </summary>
 		public TextBlock(string text, float randomTime, float textTime, float waitTime, float postTime){
 			this.text = text;
 			this.textTime = textTime;
-			currTime = randomTime;
+			currTime = randomTime + waitTime;
 			this.randomTime = randomTime;
 			this.postTime = postTime;
 		}
 
 		/// <summary>
-		/// The countdown starts at randomTime: random digits until 0, the real text for textTime,
-		/// random digits for postTime more, then the last value stays.
+		/// The countdown starts at randomTime plus waitTime: nothing while waiting, random digits
+		/// until 0, the real text for textTime, random digits for postTime more, then the last value stays.
 		/// </summary>
 		public void Update(float dt){
 			currTime -= dt;
-			// Never true as written, since currTime only falls from randomTime.
 			if (currTime > randomTime)
 				return;
 

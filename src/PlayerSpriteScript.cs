@@ -54,6 +54,7 @@ public class PlayerSpriteScript : MonoBehaviour {
 		{	
 			core.SetActive(false);
 			yingYangPE.SetActive(false);
+			bonusPE.SetActive(false);
 			bonusx4 = false;
 			
 			if(playerStateScript.colorStateScript.colorState == ColorState.White)

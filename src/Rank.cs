@@ -34,10 +34,11 @@ public class Rank{
 		
 				string[] llines = lines[i].Split(','); // split into parts (name and score)
 				topNames[nI] = llines[0];  
+				string scoreStr = llines.Length > 1 ? llines[1] : string.Empty;
 				
-				if(!long.TryParse(llines[1],out topScores[nI])){
+				if(!long.TryParse(scoreStr,out topScores[nI])){
 					error = true;
-					errorStr = "Incorrect format in the tops scores: Expected number in string '"+llines[1]+"'";
+					errorStr = "Incorrect format in the tops scores: Expected number in string '"+scoreStr+"'";
 					}
 				nI++; // next!
 			}

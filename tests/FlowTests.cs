@@ -29,6 +29,8 @@ public class FlowTests
 		Play.Do("Escape", "DownArrow", "Return");
 		Assert.Equal((50, 1), (GlobalScript.score, GlobalScript.game.levelRestarts));
 		Assert.Equal(1f, Time.timeScale);
+		Play.Do("Escape", "Reset");
+		Assert.Equal((2, 1f, false), (GlobalScript.game.levelRestarts, Time.timeScale, AudioListener.pause));
 	}
 
 	[Fact]

@@ -58,6 +58,11 @@ public class LevelTests
 		float white = Play.State.whiteEnergy;
 		Play.Do("wait 0.3");
 		Assert.Equal(white, Play.State.whiteEnergy);
+		GameObject overlapping = (GameObject)UnityEngine.Object.Instantiate(Play.Find("EnergyDisableVolume"), new Vector3(76, 0, 0), Quaternion.identity);
+		overlapping.GetComponent<EnergyDisableVolumeScript>().timeMultiplier = 0.5f;
+		Play.Put(74, 3);
+		Play.Put(76.5f, 3);
+		Assert.Equal(0.5f, Play.State.energyTimeMult);
 		Play.Put(80, 3);
 		Assert.Equal(1, Play.State.energyTimeMult);
 	}
@@ -121,6 +126,10 @@ public class LevelTests
 		Assert.True(Play.Find("BonusPE").particleSystem.particleCount > 0);
 		Assert.Contains("bonusx4", Program.Show());
 		Assert.Contains("x4", Engine.Texts());
+		GameObject bonusPE = Play.Find("BonusPE");
+		GameObject other = Play.PointOf(Play.Ball.GetComponent<ColorStateScript>().colorState == ColorState.White ? ColorState.Black : ColorState.White);
+		Play.Put(other.transform.position.x, other.transform.position.y);
+		Assert.Equal((1, false), (Play.State.bonus, bonusPE.activeSelf));
 	}
 
 	[Fact]

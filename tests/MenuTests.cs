@@ -57,9 +57,11 @@ public class MenuTests
 		Assert.Equal(0xAF / 255f, RenderSettings.ambientLight.r, 3);
 		Assert.Equal(0.25f, Play.Find("Main Camera").audio.volume, 3);
 		Assert.Contains("fxsample 0.50", Play.Do("slide 2 0.5", "wait 0.4"));
-		Play.Do("type ", "click Accept");
+		Play.Do("type ", "wait 2", "click Accept");
 		Assert.Equal("Torletia Player", GlobalScript.userAlias);
-		Play.Do("click O P T I O N S", "type Ana", "click Accept");
+		int appTime = PlayerPrefs.GetInt(GlobalScript.PREFS_KEY_TOTALAPPTIME);
+		Play.Do("wait 2", "click O P T I O N S", "type Ana", "click Accept");
+		Assert.InRange(PlayerPrefs.GetInt(GlobalScript.PREFS_KEY_TOTALAPPTIME) - appTime, 2, 3);
 		Play.Start(prefsFile: Play.prefs);
 		Assert.Equal((0f, 0.5f, 0.25f, "Ana"), (GlobalScript.graphicsGamma, GlobalScript.FXvolume, GlobalScript.soundMusicVolume, GlobalScript.userAlias));
 	}
