@@ -123,10 +123,10 @@ public class LevelTests
 		string seen = Play.Do("wait 1.1");
 		Play.Put(44, 3);
 		Assert.Equal(4, Play.State.bonus);
-		Assert.True(Play.Find("BonusPE").particleSystem.particleCount > 0);
+		GameObject bonusPE = Play.Find("BonusPE");
+		Assert.True(bonusPE.particleSystem.particleCount > 0);
 		Assert.Contains("bonusx4", Program.Show());
 		Assert.Contains("x4", Engine.Texts());
-		GameObject bonusPE = Play.Find("BonusPE");
 		GameObject other = Play.PointOf(Play.Ball.GetComponent<ColorStateScript>().colorState == ColorState.White ? ColorState.Black : ColorState.White);
 		Play.Put(other.transform.position.x, other.transform.position.y);
 		Assert.Equal((1, false), (Play.State.bonus, bonusPE.activeSelf));
